@@ -1,0 +1,121 @@
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Builds the game's scenes in code, placing the scripts and wiring them as the editor's scenes
+/// would: 0 the menu, 1 to 8 the levels.
+/// </summary>
+public static class Scenes
+{
+    const int GroundLayer = 8;
+
+    public static void Register()
+    {
+        Engine.Scenes[0] = Menu;
+        for (int i = 1; i <= 8; i++)
+        {
+            int level = i;
+            Engine.Scenes[level] = () => Level(level);
+        }
+    }
+
+    // Sets a field, public or [SerializeField] private, as the engine's scene loader does.
+    static void Set(object script, string field, object value) =>
+        script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(script, value);
+
+    static GameObject Make(string name, float x = 0, float y = 0)
+    {
+        var made = new GameObject(name);
+        made.transform.position = new Vector3(x, y, 0);
+        return made;
+    }
+
+    static T Add<T>(string name, float x = 0, float y = 0) where T : Component, new() => Make(name, x, y).AddComponent<T>();
+
+    static TextMeshProUGUI Text(string name, string text = "")
+    {
+        var label = Add<TextMeshProUGUI>(name);
+        label.text = text;
+        return label;
+    }
+
+    static Slider Slider(string name, float min, float max, bool whole)
+    {
+        var slider = Add<Slider>(name);
+        slider.minValue = min;
+        slider.maxValue = max;
+        slider.wholeNumbers = whole;
+        slider.value = min;
+        return slider;
+    }
+
+    static BoxCollider2D Box(string name, float x, float y, float width, float height, bool trigger = false)
+    {
+        var box = Add<BoxCollider2D>(name, x, y);
+        box.size = new Vector2(width, height);
+        box.isTrigger = trigger;
+        return box;
+    }
+
+    // Blank placeholder art.
+    static Sprite[] Characters() => Enumerable.Range(0, 3).Select(i => new Sprite { name = "Character" + i }).ToArray();
+
+    static void Menu()
+    {
+        var levels = Add<LevelManager>("LevelManager");
+        for (int i = 1; i <= 8; i++) Set(levels, $"level{i}Best", Text($"Level{i}Best"));
+        levels.gauntletBest = Text("GauntletBest");
+
+        var menu = Add<MenuController>("MenuController");
+        Set(menu, "fovSlider", Slider("FovSlider", 30, 90, false));
+        Set(menu, "fpsSlider", Slider("FpsSlider", 0, 144, true));
+        Set(menu, "spriteSlider", Slider("CharacterSlider", 0, 2, true));
+        Set(menu, "fovValue", Text("FovValue"));
+        Set(menu, "fpsValue", Text("FpsValue"));
+        Set(menu, "sprite", Add<Image>("Character"));
+        menu.sprites = Characters();
+
+        Add<GauntletManager>("GauntletManager");
+    }
+
+    static void Level(int level)
+    {
+        var controller = Add<LevelController>("LevelController");
+        controller.timerText = Text("Timer");
+        controller.winCount = 2;
+        controller.levelCount = level;
+        controller.countDown = level % 2 == 0;
+        controller.countDownFrom = 30;
+
+        Add<Camera>("Main Camera").transform.position = new Vector3(0, 0.5f, -10);
+
+        var player = Make("Player", 0, 0.5f);
+        player.tag = "Player";
+        var controls = player.AddComponent<PlayerControls>();
+        player.AddComponent<Rigidbody2D>();
+        player.AddComponent<CircleCollider2D>().radius = 0.5f;
+        player.AddComponent<SpriteRenderer>();
+        Set(controls, "sprites", Characters());
+        controls.speed = 50;
+        controls.maxSpeed = 10;
+        controls.dragSpeed = 10;
+        controls.maxVertSpeed = 20;
+        controls.jumpForce = 12;
+        controls.wallJumpForce = 10;
+        controls.wallJumpMoveDelay = 0.2f;
+        controls.camSpeed = 5;
+        controls.ground = 1 << GroundLayer;
+        controls.groundCheckPos = Make("GroundCheck", 0, 0).transform;
+        controls.wallCheckLeft = Make("WallCheckLeft", -0.5f, 0.5f).transform;
+        controls.wallCheckRight = Make("WallCheckRight", 0.5f, 0.5f).transform;
+        foreach (var check in new[] { controls.groundCheckPos, controls.wallCheckLeft, controls.wallCheckRight }) check.parent = player.transform;
+
+        var solids = new[] { Box("Ground", 27.5f, -0.5f, 65, 1), Box("WallLeft", -5.5f, 10, 1, 22), Box("WallRight", 60.5f, 10, 1, 22) };
+        foreach (var solid in solids) solid.gameObject.layer = GroundLayer;
+        foreach (var (name, x) in new[] { ("Pickup1", 10f), ("Pickup2", 30f) })
+            Box(name, x, 0.5f, 1, 1, true).gameObject.AddComponent<WinCondition>().levelController = controller;
+    }
+}
