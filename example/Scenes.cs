@@ -113,9 +113,22 @@ public static class Scenes
         controls.wallCheckRight = Make("WallCheckRight", 0.5f, 0.5f).transform;
         foreach (var check in new[] { controls.groundCheckPos, controls.wallCheckLeft, controls.wallCheckRight }) check.parent = player.transform;
 
+        var door = Box("Door", 20, 3, 1, 6).gameObject;
         var solids = new[] { Box("Ground", 27.5f, -0.5f, 65, 1), Box("WallLeft", -5.5f, 10, 1, 22), Box("WallRight", 60.5f, 10, 1, 22) };
         foreach (var solid in solids) solid.gameObject.layer = GroundLayer;
+        door.layer = GroundLayer;
         foreach (var (name, x) in new[] { ("Pickup1", 10f), ("Pickup2", 30f) })
             Box(name, x, 0.5f, 1, 1, true).gameObject.AddComponent<WinCondition>().levelController = controller;
+
+        Box("SpeedBoost", 5, 0.5f, 1, 1, true).gameObject.AddComponent<SpeedBoost>();
+        Box("DoorButton", 15, 0.5f, 1, 1, true).gameObject.AddComponent<DoorButton>().door = door;
+        var platform = Box("Platform", 35, 3, 3, 0.5f).gameObject;
+        platform.AddComponent<Rigidbody2D>().isKinematic = true;
+        var mover = platform.AddComponent<MovingPlatform>();
+        mover.firstPos = Make("PlatformStart", 35, 3).transform;
+        mover.secondPos = Make("PlatformEnd", 45, 3).transform;
+        mover.speed = 3;
+        // Its top starts 10 below the ground and reaches a player standing there after 20 s.
+        Box("Threat", 27.5f, -20, 67, 20, true).gameObject.AddComponent<RisingThreat>().risingSpeed = 0.5f;
     }
 }
