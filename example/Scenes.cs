@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Builds the game's scenes in code, placing the scripts and wiring them as the editor's scenes
-/// would: 0 the menu, 1 to 8 the levels.
+/// would: 0 the menu, 1 to 8 the levels, 9 the gauntlet's results.
 /// </summary>
 public static class Scenes
 {
@@ -20,6 +20,7 @@ public static class Scenes
             int level = i;
             Engine.Scenes[level] = () => Level(level);
         }
+        Engine.Scenes[9] = Results;
     }
 
     // Sets a field, public or [SerializeField] private, as the engine's scene loader does.
@@ -130,5 +131,13 @@ public static class Scenes
         mover.speed = 3;
         // Its top starts 10 below the ground and reaches a player standing there after 20 s.
         Box("Threat", 27.5f, -20, 67, 20, true).gameObject.AddComponent<RisingThreat>().risingSpeed = 0.5f;
+    }
+
+    // Each text holds the label that the script appends its figure to.
+    static void Results()
+    {
+        var results = Add<GauntletMenu>("GauntletMenu");
+        for (int i = 1; i <= 8; i++) Set(results, $"level{i}Data", Text($"Level{i}Split", $"Level {i}: "));
+        results.finalData = Text("TotalTime", "Total: ");
     }
 }
