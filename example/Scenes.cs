@@ -2,6 +2,7 @@ using System.Linq;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -80,6 +81,24 @@ public static class Scenes
         menu.sprites = Characters();
 
         Add<GauntletManager>("GauntletManager");
+        for (int i = 1; i <= 9; i++) Board(i < 9 ? "Level" + i : "Gauntlet", i);
+    }
+
+    // A board submits its best time with the typed name, wired as the scene's inspector does.
+    static void Board(string prefix, int level)
+    {
+        var board = Make(prefix + "Board");
+        var score = board.AddComponent<ScoreManager>();
+        var leaderboard = board.AddComponent<Leaderboard>();
+        score.levelCount = level;
+        score.gauntlet = level == 9;
+        Set(score, "inputName", Text(prefix + "Input"));
+        Set(score, "inputScore", Text(prefix + "Score"));
+        score.submitScoreEvent = new UnityEvent<string, int>();
+        score.submitScoreEvent.AddListener(leaderboard.SetLeaderboardEntry);
+        Set(leaderboard, "names", Enumerable.Range(1, 3).Select(row => Text(prefix + "Name" + row)).ToList());
+        Set(leaderboard, "scores", Enumerable.Range(1, 3).Select(row => Text(prefix + "Time" + row)).ToList());
+        Set(leaderboard, "leaderboardKey", prefix.ToLower());
     }
 
     static void Level(int level)
