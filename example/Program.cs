@@ -17,8 +17,9 @@ Engine.Frame();
 for (string line; (line = Console.ReadLine()) != null;)
 {
     var words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-    var target = words.Length > 1 ? Engine.Objects.LastOrDefault(g => g.name == words[1]) : null;
-    var argument = words.Length > 2 ? words[2] : "";
+    var name = words.ElementAtOrDefault(1) ?? "";
+    var argument = words.ElementAtOrDefault(2) ?? "";
+    var target = Engine.Objects.LastOrDefault(g => g.name == name);
     try
     {
         switch (words.FirstOrDefault())
@@ -33,13 +34,13 @@ for (string line; (line = Console.ReadLine()) != null;)
             case "type" when target?.GetComponent<TextMeshProUGUI>() is { } field:
                 field.text = argument;
                 break;
-            case "down" when Enum.TryParse(words[1], out KeyCode key):
+            case "down" when Enum.TryParse(name, out KeyCode key):
                 Engine.Down(key);
                 break;
-            case "up" when Enum.TryParse(words[1], out KeyCode key):
+            case "up" when Enum.TryParse(name, out KeyCode key):
                 Engine.Up(key);
                 break;
-            case "wait" when int.TryParse(words[1], out var frames):
+            case "wait" when int.TryParse(name, out var frames):
                 for (int i = 0; i < frames; i++) Engine.Frame();
                 break;
             case "show":

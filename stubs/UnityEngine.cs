@@ -49,7 +49,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            var component = new T { gameObject = this, name = name };
+            var component = new T { gameObject = this };
             components.Add(component);
             return component;
         }
@@ -112,7 +112,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public float magnitude => MathF.Sqrt(x * x + y * y);
-        public Vector2 normalized => magnitude > 1e-5f ? this / magnitude : default;
 
         public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 
@@ -250,7 +249,7 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        public const float FixedStep = 0.02f;
+        internal const float FixedStep = 0.02f;
         public static readonly Dictionary<int, Action> Scenes = new();
         internal static readonly List<GameObject> objects = new();
         internal static readonly HashSet<GameObject> doomed = new();
