@@ -70,12 +70,12 @@ namespace UnityEngine
 
         static List<Collider2D> Colliders() => Engine.objects.SelectMany(g => g.GetComponents<Collider2D>()).ToList();
 
-        // How far a must move along each axis to leave b; zero on both where they don't overlap.
-        static Vector2 Overlap(Collider2D a, Collider2D b)
+        // How far a must move along each axis to leave b; null where they don't overlap.
+        static Vector2? Overlap(Collider2D a, Collider2D b)
         {
             Vector2 d = a.transform.position - b.transform.position, reach = a.Extents + b.Extents;
             float x = reach.x - Math.Abs(d.x), y = reach.y - Math.Abs(d.y);
-            return x > 0 && y > 0 ? new Vector2(Math.Sign(d.x) * x, Math.Sign(d.y) * y) : default;
+            return x > 0 && y > 0 ? new Vector2(Math.Sign(d.x) * x, Math.Sign(d.y) * y) : null;
         }
 
         internal static void Step()
@@ -90,8 +90,7 @@ namespace UnityEngine
                 // Pushed out of solid colliders along the shorter way, losing its speed into them.
                 foreach (var solid in colliders.Where(c => !c.isTrigger && c.gameObject != body.gameObject))
                 {
-                    var push = Overlap(own, solid);
-                    if (push.x == 0 && push.y == 0) continue;
+                    if (Overlap(own, solid) is not { } push) continue;
                     if (Math.Abs(push.x) < Math.Abs(push.y))
                     {
                         body.transform.position += new Vector3(push.x, 0, 0);
@@ -113,8 +112,7 @@ namespace UnityEngine
                     Collider2D a = colliders[i], b = colliders[j];
                     if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject) continue;
                     if (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null) continue;
-                    var overlap = Overlap(a, b);
-                    if (overlap.x == 0 && overlap.y == 0 || !now.Add((a, b)) || touching.Contains((a, b))) continue;
+                    if (Overlap(a, b) == null || !now.Add((a, b)) || touching.Contains((a, b))) continue;
                     Engine.Send(a.gameObject, "OnTriggerEnter2D", b);
                     Engine.Send(b.gameObject, "OnTriggerEnter2D", a);
                 }
