@@ -44,10 +44,10 @@ public class GauntletManager : MonoBehaviour
             gauntletTimer += Time.deltaTime;
         }
 
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (timerOn && Input.GetKeyDown(KeyCode.Escape))
         {
-            // Escape ends the run by removing the manager, so level scenes stop seeing a gauntlet
-            // in progress.
+            // Escape during a run ends it by removing the manager, so level scenes stop seeing a
+            // gauntlet in progress.
             Destroy(this.gameObject);
         }
     }
@@ -120,6 +120,11 @@ public class GauntletManager : MonoBehaviour
     //Final Score is saved and returned to GauntletMenu scene
     public void CompleteGauntlet()
     {
+        // Winning level 8 calls this from both FinishLevel and LevelController; the run ends once.
+        if (!timerOn)
+        {
+            return;
+        }
         print("GauntletFinished");
         timerOn = false;
         SceneManager.LoadScene(9);

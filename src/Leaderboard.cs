@@ -46,9 +46,9 @@ private string leaderboardKey;
 
     public void SetLeaderboardEntry(string username, int score)
     {
+        username = username.Substring(0, Mathf.Min(4, username.Length));
         Dan.Main.LeaderboardCreator.UploadNewEntry(leaderboardKey, username, score, (msg) =>
         {
-            username = username.Substring(0, 4);
             GetLeaderboard();
 
         });

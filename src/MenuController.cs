@@ -24,9 +24,9 @@ public class MenuController : MonoBehaviour
         sprite.sprite = sprites[PlayerPrefs.GetInt("Character")];
     }
 
-    void Update()
+    void Awake()
     {
-        // Listeners are added every frame, so each change runs its handler once per frame elapsed.
+        // Listeners are added once, so each change runs its handler once.
         fovSlider.onValueChanged.AddListener((float p) =>
         {
             ChangeValue();

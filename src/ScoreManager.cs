@@ -31,8 +31,8 @@ public class ScoreManager : MonoBehaviour
     public void SubmitScore()
     {
         
-        // 3 is used when the text has no point, which is also where the point is reinserted.
-        int digitPosition = 3;
+        // With no point in the text, the point goes after its last digit.
+        int digitPosition = inputScore.text.Length;
 
         for(int i = 0; i < inputScore.text.Length; i++)
         { 

@@ -142,6 +142,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) => MathF.Abs(f);
+        public static int Min(int a, int b) => Math.Min(a, b);
         public static float Clamp(float value, float min, float max) => MathF.Max(min, MathF.Min(max, value));
         public static float Round(float f) => MathF.Round(f);
     }
@@ -275,7 +276,9 @@ namespace UnityEngine
             }
             keys.Clear();
 
-            foreach (var script in Scripts().Where(s => !s.started))
+            var fresh = Scripts().Where(s => !s.started).ToList();
+            fresh.ForEach(script => Call(script, "Awake"));
+            foreach (var script in fresh)
             {
                 script.started = true;
                 Call(script, "Start");

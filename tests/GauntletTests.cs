@@ -37,6 +37,9 @@ public class GauntletTests : Game
     [Fact]
     public void EscapeEndsTheRun()
     {
+        // On the menu, with no run going, Escape leaves the manager there to start one.
+        Press(KeyCode.Escape);
+        Wait();
         Get<GauntletManager>("GauntletManager").CreateGauntlet();
         Wait(2);
         Press(KeyCode.Escape);

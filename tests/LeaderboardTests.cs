@@ -21,7 +21,7 @@ public class LeaderboardTests : Game
     {
         Submit("Alice", 12.3456f);
         Submit("Bob", 9.5f);
-        Assert.Equal(new[] { "Bob", "Alice", "" }, new[] { Text("Level1Name1"), Text("Level1Name2"), Text("Level1Name3") });
+        Assert.Equal(new[] { "Bob", "Ali", "" }, new[] { Text("Level1Name1"), Text("Level1Name2"), Text("Level1Name3") });
         Assert.Equal(new[] { "9.50", "12.35", "" }, new[] { Text("Level1Time1"), Text("Level1Time2"), Text("Level1Time3") });
         Assert.Equal("", Text("Level2Name1"));
     }

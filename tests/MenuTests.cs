@@ -1,4 +1,7 @@
+using System;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
@@ -36,12 +39,16 @@ public class MenuTests : Game
     [Fact]
     public void AppliedSettingsAreUsedByTheNextLevel()
     {
+        Wait(10);
         Get<Slider>("FovSlider").value = 60.4f;
         Get<Slider>("FpsSlider").value = 30;
         Get<Slider>("CharacterSlider").value = 2;
         Assert.Equal("60", Text("FovValue"));
         Assert.Equal("30", Text("FpsValue"));
         Assert.Equal("Character2", Get<Image>("Character").sprite.name);
+        // However long the menu has been open, a change runs its handler once.
+        var handlers = typeof(UnityEvent<float>).GetField("calls", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.Single(((Delegate)handlers.GetValue(Get<Slider>("FovSlider").onValueChanged)).GetInvocationList());
 
         var menu = Get<MenuController>("MenuController");
         menu.ApplyFov();
