@@ -150,23 +150,12 @@ public class PlayerControls : MonoBehaviour
         //Control over the players speed
         if (Mathf.Abs(rb.velocity.x) > maxSpeed)
         {
-            // These locals shadow the fields; the field velocity and x are untouched.
-            var velocity = rb.velocity;
-
-            var x = velocity.x;
-            x = Mathf.Clamp(x, -maxSpeed, maxSpeed);
-            
-            rb.velocity = new Vector2(x, velocity.y);
+            rb.velocity = new Vector2(Mathf.Clamp(rb.velocity.x, -maxSpeed, maxSpeed), rb.velocity.y);
         }
 
         if(Mathf.Abs(rb.velocity.y) > maxVertSpeed)
         {
-            var velocity = rb.velocity;
-
-            var y = velocity.y;
-            y = Mathf.Clamp(y, -maxVertSpeed, maxVertSpeed);
-            
-            rb.velocity = new Vector2(velocity.x, y);
+            rb.velocity = new Vector2(rb.velocity.x, Mathf.Clamp(rb.velocity.y, -maxVertSpeed, maxVertSpeed));
         }
 
         if(grounded)
@@ -215,8 +204,8 @@ public class PlayerControls : MonoBehaviour
             {
                 justLeftWall = wallJumpMoveDelay;
                 // The wall jump pushes up and away from the wall at 45 degrees before scaling.
-                Vector2 jumpForce = transform.right + transform.up;
-                rb.AddForce(jumpForce * wallJumpForce, ForceMode2D.Impulse);
+                Vector2 jumpDirection = transform.right + transform.up;
+                rb.AddForce(jumpDirection * wallJumpForce, ForceMode2D.Impulse);
             }
         }
 
@@ -230,8 +219,8 @@ public class PlayerControls : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.Space) && !grounded)
             {
                justRightWall = wallJumpMoveDelay;
-               Vector2 jumpForce = transform.right * -1f + transform.up;
-               rb.AddForce(jumpForce * wallJumpForce, ForceMode2D.Impulse);
+               Vector2 jumpDirection = transform.right * -1f + transform.up;
+               rb.AddForce(jumpDirection * wallJumpForce, ForceMode2D.Impulse);
             }
         }
     }
