@@ -29,7 +29,7 @@ private string leaderboardKey;
                 // The first character of the name holds the decimal position written by
                 // ScoreManager, so it is stripped here.
                 names[i].text = msg[i].Username.Substring(1, msg[i].Username.Length - 1);
-                int decimalPoint = int.Parse(msg[i].Username.ToString()[0].ToString());
+                int decimalPoint = int.Parse(msg[i].Username[0].ToString());
                 print(decimalPoint);
                 
 

@@ -36,7 +36,7 @@ public class ScoreManager : MonoBehaviour
 
         for(int i = 0; i < inputScore.text.Length; i++)
         { 
-            if(inputScore.text[i].ToString() == ".")
+            if(inputScore.text[i] == '.')
             {
                 digitPosition = i;
                 break;
